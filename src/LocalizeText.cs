@@ -11,6 +11,8 @@ public class LocalizeText : MonoBehaviour
 	public string JpStr = "Japanese";
 	
 	public int JpSize = 0;
+
+	private int enSize;
 	
 	private IntervalSystem lis = new IntervalSystem(7.5f,8.0f);
 	
@@ -19,6 +21,7 @@ public class LocalizeText : MonoBehaviour
 	void Awake ()
 	{	
 		myText = GetComponent<Text>();
+		enSize = myText.fontSize;
 		Do();
 	}
 	
@@ -30,9 +33,9 @@ public class LocalizeText : MonoBehaviour
 				myText.fontSize = JpSize;
 			}
 		} else {
-			// The English branch never resets fontSize, so after a JpSize change the Japanese size
-			// stays.
+			// The English branch gives back the size the text had before any JpSize change.
 			myText.text = EnStr;
+			myText.fontSize = enSize;
 		}
 	}
 

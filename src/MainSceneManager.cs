@@ -57,6 +57,8 @@ public class MainSceneManager : SingletonMonoBehaviour<MainSceneManager>
 		
 		// The score is survival time in seconds and stops on death or pause.
 		Score += Time.deltaTime;
+		
+		OnSit = Input.GetMouseButton(0);
 					
 		if(OnSit){
 			// Gas builds 4 per second while crouched and drains 1 per second while standing; it

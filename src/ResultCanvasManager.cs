@@ -46,6 +46,7 @@ public class ResultCanvasManager : MonoBehaviour
 				string jpMessage = "送信しました。しばらくお待ち下さい。";
 				string enMessage = "Has been sent. Please wait.";
 				SingletonMonoBehaviour<MessageManager>.Ins.SendMessage(jpMessage, enMessage, false);
+				SingletonMonoBehaviour<MainSceneManager>.Ins.ScoreSended = true;
 			}
 		}		
 	}

@@ -1,0 +1,7 @@
+public enum Canvases
+{
+	MainCanvas,
+	ResultCanvas,
+	RankingCanvas,
+	NameCanvas
+}

@@ -1,0 +1,6 @@
+public class Ranking
+{
+	public string Name;
+
+	public float Score;
+}
