@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class Example
 {
-	public static GameObject Kept;
+	static GameObject Kept;
 
 	public static void Main (string[] args)
 	{

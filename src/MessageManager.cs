@@ -8,8 +8,6 @@ public class MessageManager : SingletonMonoBehaviour<MessageManager>
 {
 	public Text MessageText;
 
-	public float ShowTime = 3.0f;
-
 	private float remain = 0;
 
 	public void SendMessage(string jp, string en, bool stay){
@@ -18,7 +16,7 @@ public class MessageManager : SingletonMonoBehaviour<MessageManager>
 		} else {
 			MessageText.text = jp;
 		}
-		remain = stay ? 0 : ShowTime;
+		remain = stay ? 0 : 3.0f;
 	}
 
 	void Update ()
