@@ -141,6 +141,8 @@ public class RankingCanvasManager : MonoBehaviour
 	}
 	
 	public void setTextPack(int curLine){
+		// The lowest pack key is offset*2, and that pack holds the lines above it.
+		curLine = Mathf.Max(curLine, offset*2);
 		foreach(KeyValuePair<int, string> _pair in Pack20){
 			// Picks the pack whose key lies in [curLine, curLine+15); only one key falls in that
 			// range because keys are 15 apart.

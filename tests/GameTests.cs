@@ -158,6 +158,7 @@ public class GameTests
 		Example.Do("canvas RankingCanvas");
 		Assert.DoesNotContain("Rank100\t", Example.Do("wait 0.2"));
 		Assert.Contains("Rank100\t", Example.Do("scroll 0"));
+		Assert.Contains("Rank1\t", Example.Do("scroll 1"));
 	}
 
 	[Fact]

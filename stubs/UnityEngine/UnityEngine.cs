@@ -492,6 +492,11 @@ namespace UnityEngine
 		public static float deltaTime, time;
 	}
 
+	public static class Mathf
+	{
+		public static int Max (int a, int b) { return System.Math.Max(a, b); }
+	}
+
 	public static class Random
 	{
 		static System.Random r = new System.Random();
