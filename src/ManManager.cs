@@ -3,7 +3,7 @@ using System.Collections;
 
 public class ManManager : SingletonMonoBehaviour<ManManager>
 {	
-	public Animator animatorx;
+	public Animator animator;
 	
 	public GameObject Rag;
 
@@ -14,7 +14,7 @@ public class ManManager : SingletonMonoBehaviour<ManManager>
 	void Start ()
 	{
 		PooParticle = transform.FindDeep("PooPosition").GetComponent<ParticleSystem>();
-		animatorx = GetComponent<Animator>();
+		animator = GetComponent<Animator>();
 	}
 
 	void Update ()
@@ -24,8 +24,8 @@ public class ManManager : SingletonMonoBehaviour<ManManager>
 		}
 		
 		// The animator's "sit" value is set only when it differs from OnSit.
-		if(animatorx.GetBool("sit") != SingletonMonoBehaviour<MainSceneManager>.Ins.OnSit){
-			animatorx.SetBool("sit",SingletonMonoBehaviour<MainSceneManager>.Ins.OnSit);
+		if(animator.GetBool("sit") != SingletonMonoBehaviour<MainSceneManager>.Ins.OnSit){
+			animator.SetBool("sit",SingletonMonoBehaviour<MainSceneManager>.Ins.OnSit);
 		}
 	}
 	
