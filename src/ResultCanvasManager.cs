@@ -62,10 +62,10 @@ public class ResultCanvasManager : MonoBehaviour
 			// 100000 marks "no match yet".
 			int resultRank = 100000;
 			
-			int tmp = 0;
+			int lastRank = 0;
 			
 			foreach (var _ranking in dic) {
-				tmp = _ranking.Key;				
+				lastRank = _ranking.Key;				
 				if (_ranking.Key < resultRank && score >= _ranking.Value.Score) {
 					resultRank = _ranking.Key;
 				}
@@ -74,7 +74,7 @@ public class ResultCanvasManager : MonoBehaviour
 			if (resultRank == 100000) {
 				// A score below every entry is placed after the last key seen; with keys 1..50 it
 				// gets rank 51.
-				resultRank = tmp + 1;
+				resultRank = lastRank + 1;
 			}
 						
 			if(SingletonMonoBehaviour<Root>.Ins.Language == SystemLanguage.Japanese){
