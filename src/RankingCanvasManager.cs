@@ -18,7 +18,7 @@ public class RankingCanvasManager : MonoBehaviour
 
 	private Dictionary<int, string> AllText = new Dictionary<int, string>();
 		
-	private Dictionary<int , string> Pack20 = new Dictionary<int , string>();
+	private Dictionary<int , string> Packs = new Dictionary<int , string>();
 	
 	private int offset = 15;
 	
@@ -74,11 +74,11 @@ public class RankingCanvasManager : MonoBehaviour
 
 	public IEnumerator RankingProcess ()
 	{
-		var Pack20Keys = new List<int>();
+		var PackKeys = new List<int>();
 		// Pack keys step by offset, starting at 2*offset; with line=40 the keys are 30, 45, 60.
 		for (int i=0; i<=line; i+=offset) {
-			Pack20[i+offset*2] = string.Empty;
-			Pack20Keys.Add(i+offset*2);
+			Packs[i+offset*2] = string.Empty;
+			PackKeys.Add(i+offset*2);
 		}
 
 		for (int i=0; i<line; i++) {
@@ -90,21 +90,21 @@ public class RankingCanvasManager : MonoBehaviour
 				yield return 0;
 			}		
 			
-			foreach (int key in Pack20Keys) {								
+			foreach (int key in PackKeys) {								
 				// Pack key k holds real text for lines k-30 to k+14 and blank lines elsewhere, so
 				// every pack has the same height and line positions and swapping packs leaves the
 				// scroll offset alone.
 				if(key - offset*2 <= i && key + offset > i){
-					Pack20[key] += AllText[i] + "\n";
+					Packs[key] += AllText[i] + "\n";
 				} else {
-					Pack20[key] += "\n";
+					Packs[key] += "\n";
 				}
 			}
 		}
 		
 		// Dictionary order here is insertion order, so First() is the pack with the lowest key.
-		RankingText.text = Pack20.First().Value;		
-		currentPackKey = Pack20.First().Key;
+		RankingText.text = Packs.First().Value;		
+		currentPackKey = Packs.First().Key;
 		
 		float width = RankingText.rectTransform.sizeDelta.x;
 		float preferredheight = RankingText.preferredHeight;
@@ -143,7 +143,7 @@ public class RankingCanvasManager : MonoBehaviour
 	public void setTextPack(int curLine){
 		// The lowest pack key is offset*2, and that pack holds the lines above it.
 		curLine = Mathf.Max(curLine, offset*2);
-		foreach(KeyValuePair<int, string> _pair in Pack20){
+		foreach(KeyValuePair<int, string> _pair in Packs){
 			// Picks the pack whose key lies in [curLine, curLine+15); only one key falls in that
 			// range because keys are 15 apart.
 			if(_pair.Key >= curLine && _pair.Key < curLine + offset){
