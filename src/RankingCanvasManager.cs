@@ -84,7 +84,7 @@ public class RankingCanvasManager : MonoBehaviour
 		for (int i=0; i<line; i++) {
 			adjustmentCount++;
 			// Progress for the "adjusting" label drawn by Update, from 0 to 100.
-			adjustmentPercent = (int)(((float)adjustmentCount / (float)line) * 100);
+			adjustmentPercent = (int)(((float)adjustmentCount / line) * 100);
 			// Yields every 20 lines so a long ranking is built over several frames.
 			if(i%20 == 0){
 				yield return 0;
