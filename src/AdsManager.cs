@@ -44,11 +44,6 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
 
 	public void showIS(){
 		
-		var str = string.Empty;
-		foreach (var _d in ISrate) {
-			str += _d.Key +"a"+ _d.Value;
-		}
-		
 		// rand is in [0,100]; the three rates are cumulative bands, so Android Japanese gives 20%
 		// Nend, 20% GameFeat and 60% nothing.
 		float rand = UnityEngine.Random.value * 100;
